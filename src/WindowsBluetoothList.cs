@@ -31,7 +31,11 @@ namespace WindowsBluetoothList
         {
             // Asks for at most 32 devices and only those already paired, since only paired devices
             // have a virtual serial port to match.
-            BluetoothDeviceInfo[] bdi = new BluetoothClient().DiscoverDevices(32, true, false, false);
+            BluetoothDeviceInfo[] bdi;
+            using (BluetoothClient client = new BluetoothClient())
+            {
+                bdi = client.DiscoverDevices(32, true, false, false);
+            }
 
             Regex mcuComp = new Regex("MCU");
             ArrayList da = new ArrayList();

@@ -1,5 +1,6 @@
 // Stand-in for 32feet.NET and the Bluetooth radio behind it: the radio's paired devices are read
 // from paired.txt in the working folder, one a line: the address, one space, the name.
+using System;
 using System.IO;
 using System.Linq;
 
@@ -23,8 +24,10 @@ namespace InTheHand.Net.Sockets
         public string DeviceName { get; set; }
     }
 
-    public class BluetoothClient
+    public class BluetoothClient : IDisposable
     {
+        public void Dispose() { }
+
         public BluetoothDeviceInfo[] DiscoverDevices(int maxDevices, bool authenticated, bool remembered, bool unknown)
         {
             if (!authenticated) return new BluetoothDeviceInfo[0];
