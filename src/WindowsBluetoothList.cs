@@ -79,7 +79,7 @@ namespace WindowsBluetoothList
                         {
                             if (addressComp[i].IsMatch(sDeviceID))
                             {
-                                string COM = Regex.Replace(sName, @"[^COM\d+]", String.Empty);
+                                string COM = isCOM.Match(sName).Value;
                                 mcuNames.Add(COM + ":" + dn[i].ToString());
                             }
                         }
